@@ -157,6 +157,7 @@ public class actions2 : MonoBehaviour {
 	
 	public void logMessage(GameObject objeto)
     {
+		Debug.Log ("objeto " + objeto.name);
     }
 
 	public void openURL()
@@ -289,10 +290,10 @@ public class actions2 : MonoBehaviour {
 		int updatedNumber = objSelector (numObjectAnimate);
 
         Debug.Log("numero de objeto: " + updatedNumber.ToString());
-        Debug.Log("objeto " + objects[updatedNumber - 1].name);
+        Debug.Log("objeto " + objects[updatedNumber].name);
 
-        Debug.Log("objeto " + objects[updatedNumber - 1].name);
-		Animator anim = objects [updatedNumber-1].GetComponent<Animator> ();
+        Debug.Log("objeto " + objects[updatedNumber].name);
+		Animator anim = objects [updatedNumber].GetComponent<Animator> ();
         int lastState = 0;
         // "p" reads the current state before overwriting it, so the animation falls back to the
         // previous state after 0.2 s.

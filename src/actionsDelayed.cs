@@ -38,8 +38,8 @@ public class actionsDelayed : MonoBehaviour {
     public GameObject[] objects;
     public AudioClip[] sounds;
     /// <summary>
-    /// Delays in seconds, indexed like objects. startAnimation reads delay[updatedNumber-1], so
-    /// this array must be at least as long as the indices used.
+    /// Delays in seconds, indexed like objects. startAnimation reads delay[updatedNumber], the
+    /// object's index in objects, so this array must be at least as long as the indices used.
     /// </summary>
     public float[] delay;
     public bool restoreSceneFunction;
@@ -144,6 +144,7 @@ public class actionsDelayed : MonoBehaviour {
 	
 	public void logMessage(GameObject objeto)
     {
+		Debug.Log ("objeto " + objeto.name);
     }
 
 	public void openURL()
@@ -261,19 +262,18 @@ public class actionsDelayed : MonoBehaviour {
 		int updatedNumber = objSelector (numObjectAnimate);
 
         Debug.Log("numero de objeto: " + updatedNumber.ToString());
-        Debug.Log("objeto " + objects[updatedNumber - 1].name);
+        Debug.Log("objeto " + objects[updatedNumber].name);
 
-        Debug.Log("objeto " + objects[updatedNumber - 1].name);
-		Animator anim = objects [updatedNumber-1].GetComponent<Animator> ();
+        Debug.Log("objeto " + objects[updatedNumber].name);
+		Animator anim = objects [updatedNumber].GetComponent<Animator> ();
         int lastState = 0;
         // Captured now, before the delayed state change overwrites it.
         if (cad3 == "p")
         {
             lastState = anim.GetInteger("state");
         }
-        // The first state waits for the object's configured delay, while the follow-up state waits
-        // 0.2 s from now. If the delay exceeds 0.2 s, the follow-up is applied first.
-        StartCoroutine(setAnimState( anim, numeroAnim,delay[updatedNumber-1]));
+        // The first state waits for the object's configured delay, and the follow-up state 0.2 s more.
+        StartCoroutine(setAnimState( anim, numeroAnim,delay[updatedNumber]));
         if (cad3 != null)
         {
             if (cad3 == "p")
@@ -281,7 +281,7 @@ public class actionsDelayed : MonoBehaviour {
             else
                 numeroAnim = int.Parse(cad3);
 
-            StartCoroutine(setAnimState(anim, numeroAnim, 0.2f));
+            StartCoroutine(setAnimState(anim, numeroAnim, delay[updatedNumber] + 0.2f));
         }
     }
 

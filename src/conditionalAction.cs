@@ -43,7 +43,7 @@ public class conditionalAction : MonoBehaviour {
 		
 	}
 
-	void OnEnabled()
+	void OnEnable()
     {
         runned = false;
     }
