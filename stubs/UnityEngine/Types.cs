@@ -53,10 +53,8 @@ namespace UnityEngine {
 	}
 
 	public struct Color {
-		public float r, g, b, a;
-
 		public static Color black {
-			get { return new Color { a = 1 }; }
+			get { return new Color(); }
 		}
 	}
 
@@ -103,14 +101,13 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public float mass { get; set; } = 1;
 		public Vector3 velocity { get; set; }
 
 		/// <summary>
-		/// ForceMode.Force over one physics step of 0.02 s.
+		/// ForceMode.Force over one physics step of 0.02 s, on a body of mass 1.
 		/// </summary>
 		public void AddForce(Vector3 force, ForceMode mode) {
-			velocity += force * (0.02f / mass);
+			velocity += force * 0.02f;
 		}
 	}
 
