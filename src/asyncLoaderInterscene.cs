@@ -26,7 +26,8 @@ public class asyncLoaderInterscene : MonoBehaviour {
         }
 
         // Loads the first chapter whose PlayerPrefs key is still 0 (absent keys read as 0). If
-        // every key is nonzero, sceneName stays unset.
+        // every key is nonzero, the last chapter loads.
+        sceneName = escenas[6];
         for (int counter = 1; counter<7; counter ++)
         {
             if (PlayerPrefs.GetInt(escenas[counter])==0)
@@ -39,7 +40,8 @@ public class asyncLoaderInterscene : MonoBehaviour {
         if (isBadAnswerScene == true)
         {
             jumpToBadAnswer destino = FindObjectOfType(typeof(jumpToBadAnswer)) as jumpToBadAnswer;
-            sceneName = destino.callingScene;
+            if (destino != null)
+                sceneName = destino.callingScene;
 
         }
 		StartCoroutine("AsynchronousLoad", sceneName);

@@ -27,6 +27,10 @@ public class sceneTests : play {
 		frames(52);
 		Assert.Equal("06Palacio", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("StereoMode"));
+		PlayerPrefs.SetInt("06Palacio", 1);
+		Application.LoadLevel("interscene");
+		frames(52);
+		Assert.Equal("06Palacio", Application.loadedLevelName);
 		actions.resetGame();
 		Application.LoadLevel("interscene");
 		frames(52);
