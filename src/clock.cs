@@ -81,8 +81,9 @@ public class clock : MonoBehaviour {
 		running = true;
 		paused = false;
 		timer = initialValue;
-		// A new AudioSource is added on every start.
-		audio1 = gameObject.AddComponent<AudioSource>();
+		// One AudioSource, added on the first start or stop.
+		if (audio1 == null)
+			audio1 = gameObject.AddComponent<AudioSource>();
 		audio1.clip=whileSound;
         audio1.Play();
         // The direction comes from the two values. Equal values count as ascending and stop on the
@@ -99,6 +100,8 @@ public class clock : MonoBehaviour {
 
 	public void StopClock(){
 		running = false;
+		if (audio1 == null)
+			audio1 = gameObject.AddComponent<AudioSource>();
         audio1.Stop();
         audio1.clip = finalSound;
 		audio1.Play();

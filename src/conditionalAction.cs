@@ -155,10 +155,11 @@ public class conditionalAction : MonoBehaviour {
             case Actions.OnlySound:
                 break;
 		}
-        // The sound plays after every action type, and a new AudioSource is added each time.
+        // The sound plays after every action type, from one AudioSource added the first time.
         if (sound)
         {
-            audio1 = gameObject.AddComponent<AudioSource>();
+            if (audio1 == null)
+                audio1 = gameObject.AddComponent<AudioSource>();
             audio1.clip = sound;
             audio1.Play();
         }
