@@ -165,9 +165,9 @@ public class conditionalAction : MonoBehaviour {
         }
     }
 
-    IEnumerator setAnimState(Animator anim3, int state3)
+    IEnumerator setAnimState(Animator anim, int state)
     {
         yield return new WaitForSeconds(0.2f);
-        anim3.SetInteger("state", 0);
+        anim.SetInteger("state", 0);
     }
 }
