@@ -425,12 +425,12 @@ public class actions2 : MonoBehaviour {
 	public void scenePhoto()
 	{
         Object[] objectArray = GameObject.FindObjectsOfType(typeof(GameObject));
-        foreach (Object obj in objectArray)
+        foreach (GameObject obj in objectArray)
         {
-            current_obj_trans_value[(GameObject)obj] = ((GameObject)obj).transform.position;
-            current_obj_rotation_value[(GameObject)obj] = ((GameObject)obj).transform.rotation;
-            current_obj_scale_value[(GameObject)obj] = ((GameObject)obj).transform.localScale;
-            current_obj_active_value[(GameObject)obj] = ((GameObject)obj).activeSelf;
+            current_obj_trans_value[obj] = obj.transform.position;
+            current_obj_rotation_value[obj] = obj.transform.rotation;
+            current_obj_scale_value[obj] = obj.transform.localScale;
+            current_obj_active_value[obj] = obj.activeSelf;
         }
 	}
 
